@@ -67,9 +67,7 @@ namespace C_Sharp_Exam
 
         public void PrintAutoByIndex(int index)
         {
-            // An index equal to Count passes this check but matches nothing in the loop, so
-            // nothing is printed; a negative index also prints nothing.
-            if (parking.Count >= index)
+            if (index >= 0 && index < parking.Count)
             {
                 int i = 0;
                 foreach (var item in parking)

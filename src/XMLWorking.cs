@@ -135,17 +135,16 @@ namespace C_Sharp_Exam
                                 {
                                     if (child.InnerText == number)
                                     {
-                                        // Only the Number child is removed; the NewAuto element
-                                        // with its other fields stays in the file.
-                                        XmlNode xmlNode = child.ParentNode;
-                                        xmlNode.RemoveChild(child);
+                                        // The car's whole NewAuto element is removed.
+                                        XmlNode xmlNode = elementNode.ParentNode;
+                                        xmlNode.RemoveChild(elementNode);
                                         xml.Save(fl);
                                         // The file is saved before the list is changed, so a
                                         // failing index leaves the two out of step.
                                         autoparking.DeleteAuto(i);
-                                        // This only leaves the inner loop; later elements with the
-                                        // same plate are also handled.
-                                        break;
+                                        // The element list is live, so both loops are left once
+                                        // the car is removed.
+                                        return;
                                     }
                                 }
                             }
