@@ -124,10 +124,11 @@ namespace C_Sharp_Exam
                     XmlNodeList xmlNodeList = xml.GetElementsByTagName("NewAuto");
                     if (xmlNodeList.Count != 0)
                     {
-                        // i counts XML elements and is used as a list index, so it matches only if
-                        // the list was built in the same order as the file.
+                        // i counts the XML elements left and is used as a list index, so it matches
+                        // only if the list was built in the same order as the file. The live element
+                        // list is copied, as removing from it would end the enumeration.
                         int i = 0;
-                        foreach (XmlElement elementNode in xmlNodeList)
+                        foreach (XmlElement elementNode in xmlNodeList.Cast<XmlElement>().ToList())
                         {
                             foreach (XmlElement child in elementNode)
                             {
@@ -142,9 +143,10 @@ namespace C_Sharp_Exam
                                         // The file is saved before the list is changed, so a
                                         // failing index leaves the two out of step.
                                         autoparking.DeleteAuto(i);
-                                        // The element list is live, so both loops are left once
-                                        // the car is removed.
-                                        return;
+                                        // The next car now stands at this index; later elements
+                                        // with the same plate are also removed.
+                                        i--;
+                                        break;
                                     }
                                 }
                             }
@@ -195,8 +197,8 @@ namespace C_Sharp_Exam
                                         }
                                         foreach (var item in autoparking.GetAutos())
                                         {
-                                            // All cars in memory with this plate are updated, but
-                                            // only the first matching XML element is.
+                                            // All cars in memory with this plate are updated, as
+                                            // are all matching XML elements.
                                             if (item.Number == number)
                                             {
                                                 item.Color = color;

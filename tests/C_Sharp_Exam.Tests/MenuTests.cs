@@ -130,7 +130,7 @@ namespace C_Sharp_Exam.Tests
         [Fact]
         public void RemoveTakesWholeCarOutOfFileAndList()
         {
-            string output = Run(Create + Add("Lada", "AA1111") + Add("Opel", "BB2222") + Add("Audi", "CC3333")
+            string output = Run(Create + Add("Lada", "AA1111") + Add("Opel", "BB2222") + Add("Kia", "AA1111") + Add("Audi", "CC3333")
                 + "3\nAA1111\nk3\nCC3333\nk5\nk");
             Assert.Equal(new[] { "BB2222" }, Printed(output));
             Assert.Equal(new[] { "BB2222" }, FileNumbers());
