@@ -166,21 +166,21 @@ namespace C_Sharp_Exam
                             if (search == 1)
                             {
                                 Console.Write("Mарка авто:\\>>");
-                                string _ = Console.ReadLine();
-                                autoparking_.PrintAutoByMarka(_);
+                                string marka = Console.ReadLine();
+                                autoparking_.PrintAutoByMarka(marka);
                             }
                             else if (search == 2)
                             {
                                 Console.Write("Индекс авто:\\>>");
                                 // A zero-based position in the list, not the car's ID.
-                                int _ = int.Parse(Console.ReadLine());
-                                autoparking_.PrintAutoByIndex(_);
+                                int index = int.Parse(Console.ReadLine());
+                                autoparking_.PrintAutoByIndex(index);
                             }
                             else if (search == 3)
                             {
                                 Console.Write("Дата регистрации авто:\\>>");
-                                DateTime _ = DateTime.Parse(Console.ReadLine());
-                                autoparking_.PrintAutoByData(_);
+                                DateTime dateTime = DateTime.Parse(Console.ReadLine());
+                                autoparking_.PrintAutoByData(dateTime);
                             }
                             Console.Write("Press any key");
                             Console.ReadKey();
